@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+public class EndTrigger : MonoBehaviour {
+	public DunGen DG;
+	public GameObject sound;
+	// Use this for initialization
+	void Start () {
+		DG = GameObject.Find ("Controller").GetComponent<DunGen> ();
+		sound = GameObject.Find ("SFX");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	/// <summary>
+	/// Fires when the player leaves the volume; each exit starts another restart.
+	/// </summary>
+	void OnTriggerExit (Collider colon){
+	  if (colon.tag == "Player"){	
+		StartCoroutine(NextLevel());
+		}
+	}
+	IEnumerator NextLevel(){
+		sound.GetComponent<AudioSource>().clip = sound.GetComponent<Audio>().sound[0];
+		sound.GetComponent<AudioSource>().Play();
+		// The restart comes two seconds before the clip ends.
+		yield return new WaitForSeconds(sound.GetComponent<AudioSource>().clip.length -2);
+		Debug.Log("Restarted");
+		DG.Restart (DG.mode);
+	}
+}
