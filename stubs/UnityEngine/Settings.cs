@@ -70,13 +70,19 @@ namespace UnityEngine
         public int width, height;
     }
 
-    /// <summary>A window on a 1920x1080 desktop; it starts full screen at the desktop's size.</summary>
+    /// <summary>
+    /// A screen on a 1920x1080 desktop, starting full screen at the desktop's size. As in Unity,
+    /// currentResolution is the screen's own while full screen, else the desktop's.
+    /// </summary>
     public static class Screen
     {
         public static int width { get; private set; }
         public static int height { get; private set; }
         public static bool fullScreen;
-        public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
+        public static Resolution currentResolution
+        {
+            get { return fullScreen ? new Resolution { width = width, height = height } : new Resolution { width = 1920, height = 1080 }; }
+        }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
