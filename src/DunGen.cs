@@ -674,10 +674,11 @@ public class DunGen : MonoBehaviour
 					// Offset by 6 so the end block's inverted material lands six palette steps
 					// away from ran.
 					clone.GetComponentInChildren<CubeInteract>().bakaRan = ran-6;
-					// IDEnd gives each end block a unique index into PuzzleBools, which is sized
-					// 8.
+					// IDEnd gives each end block a unique index into PuzzleBools, which grows past
+					// its 8 slots when a room adds a ninth block.
 					clone.GetComponent<EndID>().ID = IDEnd;
 					IDEnd++;
+					if (IDEnd > PuzzleBools.Length) System.Array.Resize(ref PuzzleBools, IDEnd);
 					if (turnOnLights){
 						Light lite = clone.AddComponent<Light>();
 						lite.type = LightType.Point;
