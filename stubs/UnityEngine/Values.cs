@@ -3,47 +3,23 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>A seeded xorshift generator: the same seed gives the same draws.</summary>
+    /// <summary>Seeded draws, handed on to System.Random: the same seed gives the same draws.</summary>
     public static class Random
     {
         static int lastSeed;
-        static uint x, y, z, w;
-
-        static Random() { seed = 0; }
+        static System.Random draws = new System.Random(0);
 
         public static int seed
         {
             get { return lastSeed; }
-            set
-            {
-                lastSeed = value;
-                x = (uint)value * 1812433253u + 1;
-                y = x * 1812433253u + 2;
-                z = y * 1812433253u + 3;
-                w = z * 1812433253u + 4;
-                for (int i = 0; i < 8; i++) Next();
-            }
-        }
-
-        static uint Next()
-        {
-            uint t = x ^ (x << 11);
-            x = y; y = z; z = w;
-            return w = w ^ (w >> 19) ^ t ^ (t >> 8);
+            set { lastSeed = value; draws = new System.Random(value); }
         }
 
         /// <summary>An int from min up to max, max left out; min itself when the range is empty.</summary>
-        public static int Range(int min, int max)
-        {
-            if (max <= min) return min;
-            return min + (int)(Next() % (uint)(max - min));
-        }
+        public static int Range(int min, int max) { return max <= min ? min : draws.Next(min, max); }
 
         /// <summary>A float from min to max, both included.</summary>
-        public static float Range(float min, float max)
-        {
-            return min + (max - min) * (Next() / (float)uint.MaxValue);
-        }
+        public static float Range(float min, float max) { return min + (max - min) * (float)draws.NextDouble(); }
     }
 
     public static class Mathf
