@@ -42,6 +42,7 @@ public class JobTests : Play
         Assert.Equal((640, 480, false), (Screen.width, Screen.height, Screen.fullScreen));
         Assert.Equal((1, 0, 0, 640), (PlayerPrefs.GetInt("Quality Level"), PlayerPrefs.GetInt("Lights"), PlayerPrefs.GetInt("Full"), PlayerPrefs.GetInt("Width")));
         Assert.Equal(0.25f, PlayerPrefs.GetFloat("Volume"));
+        Assert.True(PlayerPrefs.HasKey("Lights"));
         Assert.Contains("Start", Drawn("button"));
     }
 
@@ -113,6 +114,7 @@ public class JobTests : Play
         Do("walk " + WalkToHole(), "wait 1");
         AudioSource sfx = Find<AudioSource>("SFX");
         Assert.Same(Find<Audio>("SFX").sound[0], sfx.clip);
+        Assert.True(sfx.isPlaying);
         Assert.Equal(1, Controller.LevelCounter);
         Do("wait 1");
         Assert.Equal(2, Controller.LevelCounter);
