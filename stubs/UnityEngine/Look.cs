@@ -27,8 +27,6 @@ namespace UnityEngine
             }
             set { current = value; }
         }
-
-        public Material sharedMaterial { get { return current; } set { current = value; } }
     }
 
     public class Texture : Object { }

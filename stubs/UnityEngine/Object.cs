@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: objects, game objects, components and transforms.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
