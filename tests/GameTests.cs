@@ -59,7 +59,7 @@ public class JobTests : Play
         Assert.Equal((2, 0.3f, 0.3f), (QualitySettings.GetQualityLevel(), Find<AudioSource>("SFX").volume, Find<AudioSource>("Music").volume));
         Assert.Equal((800, 600), (Screen.width, Screen.height));
         Assert.False(Find<Menu>("Menu").toggleLights);
-        Do("click Start", "frames 1", "click Campaign Mode", "frames 60");
+        StartLevel("Campaign Mode");
         myGUI gui = Find<myGUI>("Controller");
         Assert.Equal((0.3f, false, 2), (gui.masterVolume, gui.toggleLights, gui.qualityLevel));
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("floor"));
@@ -128,10 +128,10 @@ public class JobTests : Play
         Assert.Equal(new[] { "1", "Type seed here" }, Drawn("field"));
         ManualLevel("1", "carrot");
         string map = Host.Map();
-        Do("key Escape", "click Main Menu", "wait 4", "click Start", "frames 1", "click Single Map Manual Seed");
+        BackToManualSeed();
         ManualLevel("1", "carrot");
         Assert.Equal(map, Host.Map());
-        Do("key Escape", "click Main Menu", "wait 4", "click Start", "frames 1", "click Single Map Manual Seed");
+        BackToManualSeed();
         ManualLevel("1", "thistle");
         Assert.NotEqual(map, Host.Map());
     }
@@ -238,7 +238,7 @@ public class JobTests : Play
         Do("frames 30");
         Input.HoldButton("Vertical", false);
         Assert.DoesNotContain(printed, line => line.StartsWith("[audio] SFX"));
-        Do("click Start", "frames 1");
+        StartLevel();
         ManualLevel("1", "carrot");
         Audio audio = Find<Audio>("SFX");
         Do("walk " + WalkToHole().Replace("n", "s"));
@@ -290,7 +290,7 @@ public class RuleTests : Play
         {
             ManualLevel(size, "carrot");
             Assert.Equal(tiles, MapSize());
-            Do("key Escape", "click Main Menu", "wait 4", "click Start", "frames 1", "click Single Map Manual Seed");
+            BackToManualSeed();
         }
     }
 

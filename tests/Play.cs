@@ -42,8 +42,21 @@ public abstract class Play : IDisposable
     protected static void ToLevel(string mode = null)
     {
         ToMenu();
+        StartLevel(mode);
+    }
+
+    /// <summary>From the main menu: Start, then the mode's button if one is given.</summary>
+    protected static void StartLevel(string mode = null)
+    {
         Do("click Start", "frames 1");
         if (mode != null) Do("click " + mode, "frames 60");
+    }
+
+    /// <summary>From a level, back through the main menu to the manual seed's boxes.</summary>
+    protected static void BackToManualSeed()
+    {
+        Do("key Escape", "click Main Menu", "wait 4");
+        StartLevel("Single Map Manual Seed");
     }
 
     protected static void ManualLevel(string size, string seed)

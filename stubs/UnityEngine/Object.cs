@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = Owner(original);
             GameObject clone = Engine.Clone(source, null, new Dictionary<object, object>());
             clone.name = source.name + "(Clone)";
             clone.transform.position = position;
@@ -23,12 +23,13 @@ namespace UnityEngine
             return original is GameObject ? clone : (Object)clone.GetComponent(original.GetType());
         }
 
+        static GameObject Owner(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
+
         public static void Destroy(Object obj) { Engine.destroyQueue.Add(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? ((Component)target).gameObject;
-            go.transform.root.gameObject.kept = true;
+            Owner(target).transform.root.gameObject.kept = true;
         }
     }
 
