@@ -16,7 +16,7 @@ public class EndTrigger : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fires when the player leaves the volume; each exit starts another restart.
+	/// Fires when the player leaves the volume and starts the next level.
 	/// </summary>
 	void OnTriggerExit (Collider colon){
 	  if (colon.tag == "Player"){	
@@ -30,5 +30,6 @@ public class EndTrigger : MonoBehaviour {
 		yield return new WaitForSeconds(sound.GetComponent<AudioSource>().clip.length -2);
 		Debug.Log("Restarted");
 		DG.Restart (DG.mode);
+		Destroy(gameObject); // the hole goes with its level
 	}
 }

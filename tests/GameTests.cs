@@ -143,7 +143,8 @@ public class JobTests : Play
         GameObject first = Player;
         Do("walk " + WalkToHole(), "wait 2");
         Assert.False(first);
-        Assert.NotNull(Player);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
+        Assert.Single(Engine.Objects, o => o.GetComponent<EndTrigger>() != null);
         Assert.Equal((3, 0), (Controller.mode, Controller.LevelCounter));
         Assert.Empty(Drawn("button"));
     }
@@ -298,16 +299,12 @@ public class RuleTests : Play
     public void TheCampaignRunsThreeMoreSmallLevelsThenThreeMediumOnesThenTheModeMenu()
     {
         ToLevel("Campaign Mode");
-        // The hole's EndTrigger calls Restart(mode); called here directly, since an old hole left
-        // where a new one lies fires too and skips a level.
         foreach (int size in new[] { 15, 15, 15, 30, 30, 30 })
         {
-            Controller.Restart(Controller.mode);
-            Do("frames 1");
+            Do("walk " + WalkToHole(), "wait 2");
             Assert.Equal(size, MapSize());
         }
-        Controller.Restart(Controller.mode);
-        Do("frames 1");
+        Do("walk " + WalkToHole(), "wait 2");
         Assert.Equal(new[] { "Campaign Mode", "Single Map Manual Seed", "Endless Mode" }, Drawn("button"));
         Assert.Equal(7, Controller.LevelCounter);
     }
