@@ -87,7 +87,7 @@ public abstract class Play : IDisposable
 
     protected static List<string> PathToHole()
     {
-        return PathTo(Engine.Objects.Last(o => o.GetComponent<EndTrigger>() != null).transform.position);
+        return PathTo(Engine.Objects.Single(o => o.GetComponent<EndTrigger>() != null).transform.position);
     }
 
     /// <summary>The shortest way, n, s, e or w a step, over floor and end blocks to the target tile.</summary>
