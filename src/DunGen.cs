@@ -147,7 +147,7 @@ public class DunGen : MonoBehaviour
 				}
 				// Same seed text always yields the same FinalSeed, so the level can be rebuilt
 				// from the text.
-				int.TryParse(numbers, out FinalSeed);
+				FinalSeed = (int)long.Parse(numbers);
 				
 				//Call the sudo random generator properties of Unity to set its seed via the seed property
 				Random.seed = FinalSeed;
@@ -741,7 +741,7 @@ public class DunGen : MonoBehaviour
 					int value = c;
 					numbers += value.ToString();
 				}
-				int.TryParse(numbers, out FinalSeed);
+				FinalSeed = (int)long.Parse(numbers);
 				
 				//Call the sudo random generator properties of Unity to set its seed via the seed property
 				Random.seed = FinalSeed;

@@ -93,9 +93,9 @@ public class DunGenBackUp : MonoBehaviour {
                     Converted += AsciiVal.ToString();
                 }
                 
-                // Four codes give 8 to 12 digits; past int.MaxValue TryParse fails and FinalSeed
-                // is 0.
-                int.TryParse(Converted, out FinalSeed);
+                // Four codes give 8 to 12 digits, which fit a long; its low 32 bits become
+                // FinalSeed.
+                FinalSeed = (int)long.Parse(Converted);
                 // All draws in Generate use UnityEngine.Random, so the same text rebuilds the same
                 // level.
                 Random.seed = FinalSeed;

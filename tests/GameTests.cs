@@ -134,6 +134,13 @@ public class JobTests : Play
         BackToManualSeed();
         ManualLevel("1", "thistle");
         Assert.NotEqual(map, Host.Map());
+        // Both texts give digit strings past the int range.
+        BackToManualSeed();
+        ManualLevel("1", "seed2");
+        map = Host.Map();
+        BackToManualSeed();
+        ManualLevel("1", "seed19");
+        Assert.NotEqual(map, Host.Map());
     }
 
     [Fact]
