@@ -620,7 +620,7 @@ public class DunGen : MonoBehaviour
 						lite.type = LightType.Point;
 						lite.shadows = LightShadows.Hard;
 						lite.range = 5;
-						lite.color = new Color(0,0,0,1);
+						lite.color = Color.white;
 					}
 					clone = Instantiate(Ceiling, new Vector3(i, 1f , j), Quaternion.identity) as GameObject;
 					clone.renderer.material = mat[ranMove];
@@ -660,7 +660,7 @@ public class DunGen : MonoBehaviour
 						lite.type = LightType.Point;
 						lite.shadows = LightShadows.Hard;
 						lite.range = 5;
-						lite.color = new Color(0,0,0,1);
+						lite.color = Color.white;
 					}
 					Instantiate(PlayerPrefab, new Vector3(i, 4f, j), Quaternion.identity);
 					break;
@@ -684,7 +684,7 @@ public class DunGen : MonoBehaviour
 						lite.type = LightType.Point;
 						lite.shadows = LightShadows.Hard;
 						lite.range = 5;
-						lite.color = new Color(0,0,0,1);
+						lite.color = Color.white;
 					}
 					break;
 				default:

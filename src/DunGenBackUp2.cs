@@ -369,7 +369,7 @@ public class DunGenBackUp2 : MonoBehaviour {
                         Light light = go.AddComponent<Light>();
                         light.type = LightType.Point;
                         light.range = 5;
-                        light.color = new Color(0, 0, 0, 1);
+                        light.color = Color.white;
                         
                     }           
                     
@@ -390,7 +390,7 @@ public class DunGenBackUp2 : MonoBehaviour {
                         Light light = go.AddComponent<Light>();
                         light.type = LightType.Point;
                         light.range = 5;
-                        light.color = new Color(0, 0, 0, 1);
+                        light.color = Color.white;
                         
                     }
                     Instantiate(PlayerPrefab, new Vector3(i, 4, j), Quaternion.identity);

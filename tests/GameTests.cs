@@ -187,7 +187,9 @@ public class JobTests : Play
         Do("walk " + PathToHole()[0]);
         CubeInteract stepped = tiles.Single(t => under(t, Player.transform.position));
         Assert.True(lit(stepped));
-        Assert.Equal(0.5f, stepped.transform.parent.GetComponent<Light>().intensity);
+        Light light = stepped.transform.parent.GetComponent<Light>();
+        Assert.Equal(0.5f, light.intensity);
+        Assert.True(light.color.r + light.color.g + light.color.b > 0);
         Assert.Equal(2, tiles.Count(lit));
         Do("wait 15");
         Assert.True(stepped.transform.parent.renderer.material.color == stepped.prevColor);
