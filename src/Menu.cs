@@ -87,10 +87,10 @@ public class Menu : MonoBehaviour
 				toggleLights = true;
 			#endregion
 			
-			// The saved resolution is re-applied only when both width and height differ from the
-			// current one; a change in just one dimension is not restored here.
-			if(Screen.currentResolution.width != PlayerPrefs.GetInt("Width"))
-				if(Screen.currentResolution.height != PlayerPrefs.GetInt("Height"))
+			// The saved resolution is re-applied when its width or height differs from the current
+			// one.
+			if(Screen.currentResolution.width != PlayerPrefs.GetInt("Width")
+				|| Screen.currentResolution.height != PlayerPrefs.GetInt("Height"))
 					Screen.SetResolution(PlayerPrefs.GetInt("Width"), PlayerPrefs.GetInt("Height"), toggleFullscreen);
 		}
 		

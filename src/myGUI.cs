@@ -100,14 +100,12 @@ public class myGUI : MonoBehaviour
                 toggleLights = true;
             }
 
-            // The saved resolution is applied only when both width and height differ, so a saved
-            // 1280x1024 on a 1280x1080 screen is not applied.
-            if (Screen.currentResolution.width != PlayerPrefs.GetInt("Width"))
+            // The saved resolution is applied when its width or height differs, so a saved
+            // 1280x1024 on a 1280x1080 screen is applied too.
+            if (Screen.currentResolution.width != PlayerPrefs.GetInt("Width")
+                || Screen.currentResolution.height != PlayerPrefs.GetInt("Height"))
             {
-                if (Screen.currentResolution.height != PlayerPrefs.GetInt("Height"))
-                {
-                    Screen.SetResolution(PlayerPrefs.GetInt("Width"), PlayerPrefs.GetInt("Height"), toggleFullscreen);
-                }
+                Screen.SetResolution(PlayerPrefs.GetInt("Width"), PlayerPrefs.GetInt("Height"), toggleFullscreen);
             }
         }
         else
