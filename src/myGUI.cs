@@ -235,10 +235,10 @@ public class myGUI : MonoBehaviour
     void DisplayPaused()
     {
         GUI.skin.label.fontSize = 48;
-        GUI.Label(new Rect(originalWidth / 2 - 100, 100, 200, 100), "Paused");
-
-        // The full-screen texture is drawn after the "Paused" label.
+        // The full-screen texture is drawn before the "Paused" label, which shows over it.
         GUI.DrawTexture(new Rect(0, 0, originalWidth, originalHeight), blackScreen, ScaleMode.StretchToFill);
+
+        GUI.Label(new Rect(originalWidth / 2 - 100, 100, 200, 100), "Paused");
 
         if (GUI.Button(new Rect(originalWidth / 2 - buttonWidth / 2, originalHeight / 2 - yOffset, buttonWidth, buttonHeight), "Resume"))
         {

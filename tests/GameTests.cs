@@ -223,7 +223,7 @@ public class JobTests : Play
         ToLevel("Campaign Mode");
         Do("key Escape");
         Assert.Equal(0, Time.timeScale);
-        Assert.Contains("Paused", Drawn("label"));
+        Assert.True(GUI.lastFrame.FindIndex(d => d.kind == "texture") < GUI.lastFrame.FindIndex(d => d.text == "Paused"));
         Do("click Resume");
         Assert.Equal(1, Time.timeScale);
         DunGen dunGen = Controller;
