@@ -173,6 +173,10 @@ public class JobTests : Play
             .Select(p => ((int)p.x, (int)p.z)).ToHashSet();
         for (int i = -1; i < 15; i++)
             Assert.True(walls.Contains((i, -1)) && walls.Contains((i, 15)) && walls.Contains((-1, i)) && walls.Contains((15, i)));
+        // A room's trigger tile adds a ninth end block here.
+        BackToManualSeed();
+        ManualLevel("2", "s52");
+        Assert.Equal(9, GameObject.FindGameObjectsWithTag("EndWall").Length);
     }
 
     [Fact]
