@@ -208,6 +208,9 @@ public class DunGenBackUp : MonoBehaviour {
         
         int pre_x = -1;
         int pre_y = -1;
+        // The start of the last level may lie past this map; the logs below read it first.
+        Xtest = 0;
+        Ytest = 0;
         
         int l;
         int x1, y1, x2, y2;
