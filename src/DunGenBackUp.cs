@@ -262,7 +262,7 @@ public class DunGenBackUp : MonoBehaviour {
                         }
                     }  
                     if (pre_x != -1 && pre_y != -1) {
-                        int rand1 = Random.Range(0, 1);
+                        int rand1 = Random.Range(0, 2);
                         if (rand1 == 0){
                             // Only one loop of each pair runs. The path follows row y to column
                             // pre_x, then that column toward pre_y, stopping one short of the
