@@ -4,6 +4,7 @@ using System.Collections;
 public class EndTrigger : MonoBehaviour {
 	public DunGen DG;
 	public GameObject sound;
+	bool restarting;	// set once the player has left the volume and the next level is on its way
 	// Use this for initialization
 	void Start () {
 		DG = GameObject.Find ("Controller").GetComponent<DunGen> ();
@@ -16,10 +17,11 @@ public class EndTrigger : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fires when the player leaves the volume and starts the next level.
+	/// Fires when the player first leaves the volume and starts the next level.
 	/// </summary>
 	void OnTriggerExit (Collider colon){
-	  if (colon.tag == "Player"){	
+	  if (colon.tag == "Player" && !restarting){	
+		restarting = true;
 		StartCoroutine(NextLevel());
 		}
 	}
