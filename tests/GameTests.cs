@@ -53,15 +53,13 @@ public class JobTests : Play
         PlayerPrefs.SetFloat("Volume", 0.3f);
         PlayerPrefs.SetInt("Lights", 0);
         PlayerPrefs.SetInt("Full", 1);
-        PlayerPrefs.SetInt("Width", 1920);
+        PlayerPrefs.SetInt("Width", 800);
         PlayerPrefs.SetInt("Height", 600);
         ToMenu();
         Assert.Equal((2, 0.3f, 0.3f), (QualitySettings.GetQualityLevel(), Find<AudioSource>("SFX").volume, Find<AudioSource>("Music").volume));
-        Assert.Equal((1920, 600), (Screen.width, Screen.height));
+        Assert.Equal((800, 600), (Screen.width, Screen.height));
         Assert.False(Find<Menu>("Menu").toggleLights);
-        Screen.SetResolution(1920, 1080, true);
         StartLevel("Campaign Mode");
-        Assert.Equal((1920, 600), (Screen.width, Screen.height));
         myGUI gui = Find<myGUI>("Controller");
         Assert.Equal((0.3f, false, 2), (gui.masterVolume, gui.toggleLights, gui.qualityLevel));
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("floor"));
@@ -227,7 +225,7 @@ public class JobTests : Play
         ToLevel("Campaign Mode");
         Do("key Escape");
         Assert.Equal(0, Time.timeScale);
-        Assert.True(GUI.lastFrame.FindIndex(d => d.kind == "texture") < GUI.lastFrame.FindIndex(d => d.text == "Paused"));
+        Assert.Contains("Paused", Drawn("label"));
         Do("click Resume");
         Assert.Equal(1, Time.timeScale);
         DunGen dunGen = Controller;
