@@ -44,10 +44,10 @@ public class CubeInteract : MonoBehaviour
 		}
 	}
 	
-	void OnTriggerEnter(Collider colon) //assumes that the player collides with it
+	void OnTriggerEnter(Collider other) //assumes that the player collides with it
 	{
 		
-		if (colon.tag == "Player")
+		if (other.tag == "Player")
 		{
 			
 			if (isEnd)

@@ -19,8 +19,8 @@ public class EndTrigger : MonoBehaviour {
 	/// <summary>
 	/// Fires when the player first leaves the volume and starts the next level.
 	/// </summary>
-	void OnTriggerExit (Collider colon){
-	  if (colon.tag == "Player" && !restarting){	
+	void OnTriggerExit (Collider other){
+	  if (other.tag == "Player" && !restarting){	
 		restarting = true;
 		StartCoroutine(NextLevel());
 		}

@@ -15,19 +15,19 @@ public class FieldofView : MonoBehaviour {
     /// <summary>
     /// Walls show only while inside this trigger and hide again once they leave it.
     /// </summary>
-    void OnTriggerStay(Collider colon)
+    void OnTriggerStay(Collider other)
     {
-        if (colon.gameObject.tag == "wall")
+        if (other.gameObject.tag == "wall")
         {
-        	colon.gameObject.renderer.enabled = true;	
+        	other.gameObject.renderer.enabled = true;	
         }
     } 
-	void OnTriggerExit(Collider colon)
+	void OnTriggerExit(Collider other)
     {
-        if (colon.gameObject.tag == "wall")
+        if (other.gameObject.tag == "wall")
         {
 			Debug.Log ("stuff");
-        	colon.gameObject.renderer.enabled = false;	
+        	other.gameObject.renderer.enabled = false;	
         }
     }
     	}
