@@ -136,16 +136,16 @@ public class myGUI : MonoBehaviour
 
 
     /// <summary>
-    /// With eh false the title fades in; when that pass finishes, Fade calls this again with eh
-    /// true and 2 seconds to fade it out.
+    /// With fadeOut false the title fades in; when that pass finishes, Fade calls this again with
+    /// fadeOut true and 2 seconds to fade it out.
     /// </summary>
-    public void RestartFade(float fTime, bool eh)
+    public void RestartFade(float fTime, bool fadeOut)
     {
         //Coroutines cannot have retun values
-        StartCoroutine(Fade(fTime, eh));
+        StartCoroutine(Fade(fTime, fadeOut));
         fadeStates++;
     }
-    IEnumerator Fade(float fadeTime, bool eh)
+    IEnumerator Fade(float fadeTime, bool fadeOut)
     {
         //This is true if there are 2 coroutines running, because fading will be true once a coroutine is called
         if (fading)
@@ -159,9 +159,9 @@ public class myGUI : MonoBehaviour
             // Progress is a fraction of fadeTime, e.g. 0.016 s frames with fadeTime 2 add 0.008
             // per frame, about 125 frames in all.
             t += Time.deltaTime / fadeTime;
-            if (eh == false)
+            if (fadeOut == false)
                 alpha = Mathf.Clamp01(t);
-            if (eh == true)
+            if (fadeOut == true)
                 alpha = Mathf.Clamp01(1 - t);
             
             // A zero wait resumes the loop on a later frame rather than within the same frame.
