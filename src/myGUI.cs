@@ -77,25 +77,25 @@ public class myGUI : MonoBehaviour
             GameObject.Find("SFX").GetComponent<AudioSource>().volume = masterVolume;
             GameObject.Find("Music").GetComponent<AudioSource>().volume = masterVolume;
 
-            int temp = PlayerPrefs.GetInt("Full");
+            int isFull = PlayerPrefs.GetInt("Full");
             
             // A stored value other than 0 or 1 leaves toggleFullscreen at its serialized default.
-            if (temp == 0)
+            if (isFull == 0)
             {
                 toggleFullscreen = false;
             }
-            if (temp == 1)
+            if (isFull == 1)
             {
                 toggleFullscreen = true;
             }
 
-            int temp2 = PlayerPrefs.GetInt("Lights");
+            int lightOn = PlayerPrefs.GetInt("Lights");
 
-            if (temp2 == 0)
+            if (lightOn == 0)
             {
                 toggleLights = false;
             }
-            if (temp2 == 1)
+            if (lightOn == 1)
             {
                 toggleLights = true;
             }
@@ -420,33 +420,33 @@ public class myGUI : MonoBehaviour
                 Screen.fullScreen = toggleFullscreen;
 
             // Booleans are stored as 0/1 ints; Awake reads them back with the same mapping.
-            int temp;
+            int isFull;
 
             if (toggleFullscreen)
             {
-                temp = 1;
+                isFull = 1;
             }
             else
             {
-                temp = 0;
+                isFull = 0;
             }
 
-            int temp2;
+            int lightOn;
 
             if (toggleLights)
             {
-                temp2 = 1;
+                lightOn = 1;
             }
             else
             {
-                temp2 = 0;
+                lightOn = 0;
             }
 
-            PlayerPrefs.SetInt("Lights", temp2);
+            PlayerPrefs.SetInt("Lights", lightOn);
             PlayerPrefs.SetInt("Sensitivity", sensitivity);
             PlayerPrefs.SetInt("Quality Level", qualityLevel);
             PlayerPrefs.SetFloat("Volume", masterVolume);
-            PlayerPrefs.SetInt("Full", temp);
+            PlayerPrefs.SetInt("Full", isFull);
             // For Default this stores the monitor size, so Awake next time finds it equal and
             // skips SetResolution.
             PlayerPrefs.SetInt("Width", sWidth);
