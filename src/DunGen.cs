@@ -590,7 +590,7 @@ public class DunGen : MonoBehaviour
 		{
 			// Mathf.Repeat wraps ran-1..ran+1 into 0..11, so the mat array must hold at least 12
 			// materials.
-			int ranMove = (int) Mathf.Repeat((float)Random.Range(ran-1, ran+2),12);
+			int ranMove = (int) Mathf.Repeat(Random.Range(ran-1, ran+2),12);
 			GameObject clone = Instantiate(Ceiling, new Vector3(j, 0f , -1f), Quaternion.identity) as GameObject;
 			clone.renderer.material = mat[ranMove];
 			clone = Instantiate(Ceiling, new Vector3(j, 0f , DunSize), Quaternion.identity) as GameObject;
@@ -598,7 +598,7 @@ public class DunGen : MonoBehaviour
 		}
 		for (int j = -1; j < DunSize; j++)
 		{
-			int ranMove = (int) Mathf.Repeat((float)Random.Range(ran-1, ran+2),12);
+			int ranMove = (int) Mathf.Repeat(Random.Range(ran-1, ran+2),12);
 			GameObject clone = Instantiate(Ceiling, new Vector3(-1f, 0f , j), Quaternion.identity) as GameObject;
 			clone.renderer.material = mat[ranMove];
 			clone = Instantiate(Ceiling, new Vector3(DunSize, 0f , j), Quaternion.identity) as GameObject;
@@ -612,7 +612,7 @@ public class DunGen : MonoBehaviour
 				switch (tilemap[i][j]) 
 				{
 				case 0:
-					int ranMove = (int) Mathf.Repeat((float)Random.Range(ran-1, ran+2),12);
+					int ranMove = (int) Mathf.Repeat(Random.Range(ran-1, ran+2),12);
 					GameObject clone = Instantiate(FloorCube, new Vector3(i, -1f , j), Quaternion.identity) as GameObject;
 					clone.renderer.material = mat[ranMove];
 					if (turnOnLights){
@@ -626,7 +626,7 @@ public class DunGen : MonoBehaviour
 					clone.renderer.material = mat[ranMove];
 					break;
 				case 1:
-					ranMove = (int) Mathf.Repeat((float)Random.Range(ran-1, ran+2),12);
+					ranMove = (int) Mathf.Repeat(Random.Range(ran-1, ran+2),12);
 					clone = Instantiate(Ceiling, new Vector3(i, 0f , j), Quaternion.identity) as GameObject;
 					clone.renderer.material = mat[ranMove];
 					break;
@@ -646,7 +646,7 @@ public class DunGen : MonoBehaviour
 		//3 = trigger
 		for(var i=0;i<objectmap.GetLength(0);i++){
 			for(var j=0;j<objectmap.GetLength(0);j++){
-				int ranMove = (int) Mathf.Repeat((float)Random.Range(ran-1, ran+2),12);
+				int ranMove = (int) Mathf.Repeat(Random.Range(ran-1, ran+2),12);
 				switch (objectmap[i][j]) 
 				{
 				case (0):
