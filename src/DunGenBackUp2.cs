@@ -336,20 +336,19 @@ public class DunGenBackUp2 : MonoBehaviour {
         //Ceiling placement around the edges
         for (int i = -1; i < DunSize; i ++) {
             
-            // The local ran shadows the field; this.ran is the level's base index.
-            int ran = (int)Mathf.Repeat(Random.Range(this.ran - 1, this.ran + 2), 12);
+            int ranMove = (int)Mathf.Repeat(Random.Range(ran - 1, ran + 2), 12);
             var go = Instantiate(Ceiling, new Vector3(i, 0, -1), Quaternion.identity) as GameObject;
-            go.renderer.material = mat[ran];
+            go.renderer.material = mat[ranMove];
             go = Instantiate(Ceiling, new Vector3(i, 0, DunSize), Quaternion.identity) as GameObject;
-            go.renderer.material = mat[ran];
+            go.renderer.material = mat[ranMove];
         }
         for (int j = -1; j < DunSize; j ++) {
             Debug.Log("Stuff");
-            int ran = (int)Mathf.Repeat(Random.Range(this.ran - 1, this.ran + 2), 12);
+            int ranMove = (int)Mathf.Repeat(Random.Range(ran - 1, ran + 2), 12);
             var go = Instantiate(Ceiling, new Vector3(-1, 0, j), Quaternion.identity) as GameObject;
-            go.renderer.material = mat[ran];
+            go.renderer.material = mat[ranMove];
             go = Instantiate(Ceiling, new Vector3(DunSize, 0, j), Quaternion.identity) as GameObject;
-            go.renderer.material = mat[ran];
+            go.renderer.material = mat[ranMove];
         }
         
         for (int i = 0; i < tilemap.GetLength(0); i ++) {
@@ -359,9 +358,9 @@ public class DunGenBackUp2 : MonoBehaviour {
                 }
                 switch (tilemap[i][j]) {
                 case 0:
-                    int ran = (int)Mathf.Repeat(Random.Range(this.ran - 1, this.ran + 2), 12);
+                    int ranMove = (int)Mathf.Repeat(Random.Range(ran - 1, ran + 2), 12);
                     var go = Instantiate(FloorCube, new Vector3(i, -1, j), Quaternion.identity) as GameObject;
-                    go.renderer.material = mat[ran];
+                    go.renderer.material = mat[ranMove];
                     if (turnOnLights)
                     {
                         
@@ -375,9 +374,9 @@ public class DunGenBackUp2 : MonoBehaviour {
                     
                     break;
                 case 1:
-                    ran = (int)Mathf.Repeat(Random.Range(this.ran - 1, this.ran + 2), 12);
+                    ranMove = (int)Mathf.Repeat(Random.Range(ran - 1, ran + 2), 12);
                     go = Instantiate(Ceiling, new Vector3(i, 0, j), Quaternion.identity) as GameObject;
-                    go.renderer.material = mat[ran];
+                    go.renderer.material = mat[ranMove];
                     break;      
                 case 2:
                     Debug.Log("setting spawn");
