@@ -365,9 +365,9 @@ public class DunGenBackUp : MonoBehaviour {
         for (int i = 0; i < floor.GetLength(0); i ++) {
             Destroy(floor[i]);
         }
-        GameObject tmp = GameObject.FindGameObjectWithTag("Player");
-        if (tmp != null) {
-            Destroy(tmp.gameObject);
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player != null) {
+            Destroy(player.gameObject);
         }
         Debug.Log("destroyed objects");
         showGUI = true;
